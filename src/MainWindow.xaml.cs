@@ -79,16 +79,16 @@ namespace FreeVPNIndicator
             {
                 if (openFileDialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
-                    foreach (string vfn in openFileDialog.FileNames)
+                    foreach (string filePath in openFileDialog.FileNames)
                     {
-                        if (!_uploadedFileNamesHashset!.Contains(vfn))
+                        if (!_uploadedFileNamesHashset!.Contains(filePath))
                         {
-                            _uploadedFileNamesHashset.Add(vfn);
-                            _uploadedFiles!.Add(vfn);
+                            _uploadedFileNamesHashset.Add(filePath);
+                            _uploadedFiles!.Add(filePath);
 
                             // Splitting on backslash keeps only the last path segment for display,
                             // e.g. C:\data\ips.txt shows as ips.txt.
-                            string[] pathPieces = vfn.Split('\\');
+                            string[] pathPieces = filePath.Split('\\');
                             string filename = pathPieces![pathPieces!.Length - 1];
                             FileNamesBlock.Text += filename + "\n";
                         }
