@@ -89,7 +89,7 @@ namespace FreeVPNIndicator
                             // Splitting on backslash keeps only the last path segment for display,
                             // e.g. C:\data\ips.txt shows as ips.txt.
                             string[] pathPieces = filePath.Split('\\');
-                            string filename = pathPieces![pathPieces!.Length - 1];
+                            string filename = pathPieces[pathPieces.Length - 1];
                             FileNamesBlock.Text += filename + "\n";
                         }
                     }
@@ -111,7 +111,7 @@ namespace FreeVPNIndicator
                 List<string> lines = new List<string>(File.ReadLines(fileName));
 
                 string[] pathPieces = fileName.Split('\\');
-                string trimmedFilename = pathPieces![pathPieces!.Length - 1];
+                string trimmedFilename = pathPieces[pathPieces.Length - 1];
                 foreach (string line in lines)
                 {
                     if (IPModel.IsValidIP(line))
