@@ -183,7 +183,7 @@ namespace FreeVPNIndicator
         {
             bool exactMatch = predefinedIP.IP == uploadedIP.IP;
             bool classCIPMatch = predefinedIP.FirstOctet == uploadedIP.FirstOctet && predefinedIP.SecondOctet == uploadedIP.SecondOctet && predefinedIP.ThirdOctet == uploadedIP.ThirdOctet;
-            bool classBIpMatch = predefinedIP.FirstOctet == uploadedIP.FirstOctet && predefinedIP.SecondOctet == uploadedIP.SecondOctet;
+            bool classBIPMatch = predefinedIP.FirstOctet == uploadedIP.FirstOctet && predefinedIP.SecondOctet == uploadedIP.SecondOctet;
 
             if (ExactCheck.IsChecked is not null && ExactCheck.IsChecked == true) { return exactMatch; }
             else
@@ -191,7 +191,7 @@ namespace FreeVPNIndicator
                 if (ClassCCheck.IsChecked is not null && ClassCCheck.IsChecked == true) { return classCIPMatch; }
                 else
                 {
-                    if (ClassBCheck.IsChecked is not null && ClassBCheck.IsChecked == true) { return classBIpMatch; }
+                    if (ClassBCheck.IsChecked is not null && ClassBCheck.IsChecked == true) { return classBIPMatch; }
                 }
             }
 
